@@ -7,12 +7,10 @@ namespace Artech.Helper
 	public class PropertySpec
 	{
 		public virtual string Name { get; }
-		public virtual Type Type { get; }
 
 		public PropertySpec(string name, Type type, string category, string description)
 		{
 			Name = name;
-			Type = type;
 		}
 	}
 
