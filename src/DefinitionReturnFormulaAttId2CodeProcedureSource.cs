@@ -126,10 +126,9 @@ namespace Artech.TemplateEngine
 		Write(writer, Environment.NewLine);
 		Write(writer, "&LoopControl   = 0");
 		Write(writer, Environment.NewLine);
-		// Each pass either turns one "[!id!]" marker into "[?code?]" or leaves it. The scan
-		// restarts from the beginning every time, so the counter is the only exit while a marker
-		// stays unresolved. That happens when its id is not numeric, not positive, or matches no
-		// record, and the loop then stops after 1000 passes.
+		// Each pass either turns one "[!id!]" marker into "[?code?]" or leaves it. The next scan
+		// starts past that marker, so one that stays unresolved (its id not numeric, not positive,
+		// or matching no record) is passed over; the counter still stops the loop at 1000 passes.
 		Write(writer, "Do While &PositionStart > 0 And &LoopControl < 1000");
 		Write(writer, Environment.NewLine);
 		Write(writer, "\t");
@@ -188,7 +187,7 @@ namespace Artech.TemplateEngine
 		Write(writer, Environment.NewLine);
 		Write(writer, Environment.NewLine);
 		Write(writer, "\t");
-		Write(writer, "&PositionStart = &Formula.IndexOf(\"[!\")");
+		Write(writer, "&PositionStart = &Formula.IndexOf(\"[!\",&PositionStart)");
 		Write(writer, Environment.NewLine);
 		Write(writer, "EndDo");
 		Write(writer, Environment.NewLine);

@@ -43,6 +43,8 @@ public class TemplateTests
 		Assert.StartsWith("<Part type=\"528d1c06-a9c2-420d-bd35-21dca83f12ff\">\r\n<Source><![CDATA[//AttId 2 AttCode", code);
 		Assert.Contains("Where AttId = &OAVAttributeId", code);
 		Assert.Contains("\"[?\" + AttCode.Trim() + \"?]\")", code);
+		// An unresolved marker is passed over, so the scan goes on past it to the later ones.
+		Assert.Contains("&PositionStart = &Formula.IndexOf(\"[!\",&PositionStart)", code);
 		Assert.EndsWith("]]>\r\n\t</Source>\r\n</Part>\r\n\r\n\r\n", code);
 	}
 
