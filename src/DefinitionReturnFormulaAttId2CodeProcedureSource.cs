@@ -118,7 +118,7 @@ namespace Artech.TemplateEngine
 		Write(writer, PartType.Procedure);
 		Write(writer, "\">\r\n");
 		Write(writer, "<Source><![CDATA[");
-		Write(writer, "//" + "AttId 2 AttCode");
+		Write(writer, "//AttId 2 AttCode");
 		Write(writer, Environment.NewLine);
 		Write(writer, "&Formula       = &FormulaIn");
 		Write(writer, Environment.NewLine);
@@ -166,7 +166,7 @@ namespace Artech.TemplateEngine
 		Write(writer, "\t\t\t");
 		Write(writer, "Where ");
 		Write(writer, GlobalOAVConfig.Config.SystemAttribute("OAVAttributeId"));
-		Write(writer, " " + "= &OAVAttributeId");
+		Write(writer, " = &OAVAttributeId");
 		Write(writer, Environment.NewLine);
 		Write(writer, "\t\t\t");
 		// Resolved markers are written with "[?" and "?]" so the next IndexOf("[!") does not find
