@@ -31,10 +31,10 @@ public class Program
 		KBModel model = new KBModel();
 		model.PatternSettings[PXOAVSettings.PatternName] = settings;
 
-		ITemplateInterface host = (ITemplateInterface)template;
-		host.PropertiesObject["Instance"] = new PatternInstance { Model = model, PatternPart = new PatternInstancePart(File.ReadAllText(args[2])) };
-		host.PropertiesObject["Element"] = new PatternInstanceElement { InternalPath = args[3] };
-		host.RenderCode(Console.Out);
+		ITemplateInterface templateInterface = (ITemplateInterface)template;
+		templateInterface.PropertiesObject["Instance"] = new PatternInstance { Model = model, PatternPart = new PatternInstancePart(File.ReadAllText(args[2])) };
+		templateInterface.PropertiesObject["Element"] = new PatternInstanceElement { InternalPath = args[3] };
+		templateInterface.RenderCode(Console.Out);
 		return 0;
 	}
 }
